@@ -24,7 +24,8 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
     int current_year;
 
     public string type1;
-    public string EID; public string Type;
+    public string EID { get { return ViewState["EID"] as string; } set { ViewState["EID"] = value; } }
+    public string Type { get { return ViewState["Type"] as string; } set { ViewState["Type"] = value; } }
     AddNotifications antf = new AddNotifications();
     private string search_filter
     {
