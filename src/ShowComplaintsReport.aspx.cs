@@ -442,8 +442,8 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
                 StringWriter stw = new StringWriter();
                 HtmlTextWriter htextw = new HtmlTextWriter(stw);
                 GridView1.Columns[17].Visible = false;
-                bind_complaint_list_grid(search_filter);
                 GridView1.AllowPaging = false;
+                bind_complaint_list_grid(search_filter);
 
                 GridView1.HeaderRow.Style.Add("background-color", "#FFFFFF");
                 GridView1.GridLines = GridLines.Both;
