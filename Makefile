@@ -24,12 +24,13 @@ $(DB):
 tests/Tests.exe: tests/Tests.cs
 	mcs -out:$@ -r:System.Data -r:Mono.Data.Sqlite -r:System.Web.Extensions $<
 
-# host(run dir, site dir, port, fastcgi port): starts fastcgi-mono-server4 and nginx in the background
+# host(run dir, site dir, port, fastcgi port): starts fastcgi-mono-server4 and nginx in the background;
+# both stop when the recipe's shell ends
 define host
 mkdir -p $(1) && sed -e 's|@PORT@|$(3)|; s|@FCGI_PORT@|$(4)|; s|@RUN@|$(1)|' nginx.conf > $(1)/nginx.conf && \
 { fastcgi-mono-server4 /applications=/:$(2) /socket=tcp:127.0.0.1:$(4) > $(1)/fastcgi.log 2>&1 & echo $$! > $(1)/fastcgi.pid; } && \
 nginx -p $(1) -e $(1)/nginx-error.log -c $(1)/nginx.conf && \
-trap 'nginx -p $(1) -e $(1)/nginx-error.log -c $(1)/nginx.conf -s stop; kill $$(cat $(1)/fastcgi.pid)' EXIT
+trap 'nginx -p $(1) -e $(1)/nginx-error.log -c $(1)/nginx.conf -s stop; kill $$(cat $(1)/fastcgi.pid)' EXIT && trap 'exit 130' INT TERM
 endef
 
 run: build
