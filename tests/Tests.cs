@@ -77,15 +77,16 @@ class Browser
         var post = new Dictionary<string, string>(fields);
         post["__EVENTTARGET"] = target == null ? "" : "ctl00$ContentPlaceHolder1$" + target;
         post["__EVENTARGUMENT"] = argument;
-        for (int i = 0; i < set.Length; i += 2)
-        {
-            if (set[i] == "report_type") post["ctl00$ContentPlaceHolder1$report_type"] = set[i + 1];
-            else post["ctl00$ContentPlaceHolder1$" + set[i]] = set[i + 1];
-        }
+        for (int i = 0; i < set.Length; i += 2) post["ctl00$ContentPlaceHolder1$" + set[i]] = set[i + 1];
         if (button != null) post["ctl00$ContentPlaceHolder1$" + button] = "x";
         string action = Regex.Match(Html, "<form method=\"post\" action=\"([^\"]*)\"").Groups[1].Value;
-        string body = string.Join("&", post.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value)));
-        return Send(new Uri(new Uri(Url), WebUtility.HtmlDecode(action)).ToString(), body, "application/x-www-form-urlencoded");
+        return Post(new Uri(new Uri(Url), WebUtility.HtmlDecode(action)).ToString(), post);
+    }
+
+    string Post(string path, Dictionary<string, string> post)
+    {
+        return Send(path, string.Join("&", post.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value))),
+            "application/x-www-form-urlencoded");
     }
 
     public string SignIn(string user, string password)
@@ -95,14 +96,13 @@ class Browser
         post["txt_username"] = user;
         post["txt_password"] = password;
         post["btn_signin"] = "Sign in";
-        return Send("index.aspx", string.Join("&", post.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value))),
-            "application/x-www-form-urlencoded");
+        return Post("index.aspx", post);
     }
 
     public string Message { get { return Regex.Match(Html, "id=\"ctl00_(lbl_message|lbl_actions)\"[^>]*>([^<]*)<").Groups[2].Value; } }
     public string Month { get { return Regex.Match(Html, "lbl_month_name_year\">([^<]*)<").Groups[1].Value; } }
     public string EndMessage { get { return Regex.Match(Html, "lbl_msg_for_end\">([^<]*)<").Groups[1].Value; } }
-    // The contact names (custname, column 3) of the listed reports, in page order.
+    // The contact names (custname, column 3) of the listed reports, sorted.
     public string Listed
     {
         get
@@ -167,10 +167,11 @@ class Tests
     }
 
     static string Today(int month_offset, int day) { return first.AddMonths(month_offset).AddDays(day - 1).ToString("dd-MM-yyyy"); }
-    static long LogSize() { var f = new FileInfo(Path.Combine(site, "App_Data", "ErrorLog.txt")); return f.Exists ? f.Length : 0; }
+    static string Log { get { return Path.Combine(site, "App_Data", "ErrorLog.txt"); } }
+    static long LogSize() { return File.Exists(Log) ? new FileInfo(Log).Length : 0; }
     static string LogSince(long size)
     {
-        using (var s = File.OpenRead(Path.Combine(site, "App_Data", "ErrorLog.txt"))) { s.Seek(size, SeekOrigin.Begin); return new StreamReader(s).ReadToEnd(); }
+        using (var s = File.OpenRead(Log)) { s.Seek(size, SeekOrigin.Begin); return new StreamReader(s).ReadToEnd(); }
     }
     static Browser Admin() { var b = new Browser(); b.SignIn("admin", "secret"); return b; }
 
