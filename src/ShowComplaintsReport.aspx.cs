@@ -780,7 +780,7 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
 
         return month;
     }
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string find_person_mobile_no(string CID, string user_id)
     {
         DataSet ds = new DataSet();
@@ -789,6 +789,8 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
         try
         {
 
+            if (Convert.ToString(HttpContext.Current.Session["User_id"]) != user_id)
+                return ds.GetXml();
             dt = dbconnect.getData("select fillid, customernm from fillcompalintreport where user_id=" + int.Parse(user_id) + " and fillid=" + int.Parse(CID));
             dt.TableName = "PersonMobile";
             if (dt.Rows.Count > 0)
@@ -801,13 +803,15 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
         }
         return ds.GetXml();
     }
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string bindmachinedetails(string enq_quot_id, string userid)
     {
         DataSet ds = new DataSet();
         SqlDataAdapter da = new SqlDataAdapter();
         try
         {
+            if (Convert.ToString(HttpContext.Current.Session["User_id"]) != userid)
+                return ds.GetXml();
             DataTable dt = dbconnect.getData("select ID, SrNo, MachineName, MachFault, ElectFaulr, Working, MChrs from Multiple_machines where userid=" + int.Parse(userid) + " and comid=" + int.Parse(enq_quot_id) + "");
             dt.TableName = "Machindetails";
             if (dt.Rows.Count > 0)
@@ -820,13 +824,15 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
         }
         return ds.GetXml();
     }
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static string bindcomplaintdetails(string enq_quot_id, string userid)
     {
         DataSet ds = new DataSet();
         SqlDataAdapter da = new SqlDataAdapter();
         try
         {
+            if (Convert.ToString(HttpContext.Current.Session["User_id"]) != userid)
+                return ds.GetXml();
             DataTable dt = dbconnect.getData("select vendorcode, designation, department, timein, timeout, industrytype, remark, visittype from fillcompalintreport where fillid = " + int.Parse(enq_quot_id) + " and user_id = " + int.Parse(userid) + "");
             dt.TableName = "reportdetails";
             if (dt.Rows.Count > 0)

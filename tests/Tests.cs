@@ -353,7 +353,7 @@ class Tests
 
     static void PageMethods()
     {
-        var b = new Browser();
+        var b = Admin();
         Func<string, string, string> call = (method, json) => new JavaScriptSerializer()
             .Deserialize<Dictionary<string, string>>(b.Send("ShowComplaintsReport.aspx/" + method, json, "application/json"))["d"];
         string mobile = call("find_person_mobile_no", "{\"CID\": \"1\", \"user_id\": \"7\"}");
@@ -367,6 +367,16 @@ class Tests
         long size = LogSize();
         string bad = call("bindmachinedetails", "{\"enq_quot_id\": \"abc\", \"userid\": \"7\"}");
         Check(bad.Contains("NewDataSet /") && LogSince(size).Contains("FormatException"), "a non-numeric id is logged: " + bad);
+        // Only the signed-in company's reports: signed out, or signed in to another company, nothing comes back.
+        b = new Browser();
+        foreach (var signin in new[] { "", "other" })
+        {
+            if (signin != "") b.SignIn(signin, "pw3");
+            string all = call("find_person_mobile_no", "{\"CID\": \"1\", \"user_id\": \"7\"}")
+                + call("bindmachinedetails", "{\"enq_quot_id\": \"1\", \"userid\": \"7\"}")
+                + call("bindcomplaintdetails", "{\"enq_quot_id\": \"1\", \"userid\": \"7\"}");
+            Equal(3, Regex.Matches(all, "<NewDataSet />").Count, (signin == "" ? "signed out: " : "another company: ") + all);
+        }
     }
 
     static void Run(string name, Action test)
