@@ -371,6 +371,7 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
         ddl_model_name.ClearSelection();
         ddl_Complaint.ClearSelection();
         ddl_employee_wise_search.ClearSelection();
+        search_filter = "";
     }
     protected void txt_from_date_search_TextChanged(object sender, EventArgs e)
     {

@@ -250,6 +250,9 @@ class Tests
         Equal("C2", b.Listed, "employee");
         b.PostBack("btn_Previous_week", button: "btn_Previous_week");
         Equal("No Records Found.", b.Message, "the employee filter stays on the month before");
+        b.PostBack("rb_commissioning_reoprt", set: new[] { "report_type", "rb_commissioning_reoprt" });
+        b.PostBack("btnNextWeek", button: "btnNextWeek");
+        Equal("C3", b.Listed, "another report type drops the filter");
     }
 
     static void DateRange()
