@@ -9,8 +9,6 @@ using System.Data.SqlClient;
 using System.Web.UI.HtmlControls;
 using System.IO;
 using System.Drawing;
-using System.Data;
-using System.Data.SqlClient;
 using System.Web.Services;
 
 public partial class ShowComplaintsReport : System.Web.UI.Page
@@ -785,7 +783,6 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
     public static string find_person_mobile_no(string CID, string user_id)
     {
         DataSet ds = new DataSet();
-        SqlDataAdapter da = new SqlDataAdapter();
         DataTable dt = new DataTable();
         try
         {
@@ -808,7 +805,6 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
     public static string bindmachinedetails(string enq_quot_id, string userid)
     {
         DataSet ds = new DataSet();
-        SqlDataAdapter da = new SqlDataAdapter();
         try
         {
             if (Convert.ToString(HttpContext.Current.Session["User_id"]) != userid)
@@ -829,7 +825,6 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
     public static string bindcomplaintdetails(string enq_quot_id, string userid)
     {
         DataSet ds = new DataSet();
-        SqlDataAdapter da = new SqlDataAdapter();
         try
         {
             if (Convert.ToString(HttpContext.Current.Session["User_id"]) != userid)
