@@ -36,7 +36,7 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
         {
             if (!IsPostBack)
             {
-                if (((Session["Admin"] == null) && (Session["User_id"] == null)))
+                if (Session["Admin"] == null && Session["User_id"] == null)
                 {
                     Response.Redirect("~/index.aspx");
                 }
@@ -69,7 +69,7 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
                 }
                     bind_complaint_list_grid("");
             }
-            user_id = (int.Parse(Session["User_id"].ToString()));
+            user_id = int.Parse(Session["User_id"].ToString());
         }
         catch (Exception ex)
         {
@@ -665,8 +665,8 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
 
             start_date = 1 + "/" + currentmonth + "/" + currentyear;
 
-            hf_year_no.Value = currentyear.ToString();
-            hf_month_no.Value = currentmonth.ToString();
+            hf_year_no.Value = currentyear;
+            hf_month_no.Value = currentmonth;
             hf_from_date.Value = start_date;
             hf_todate.Value = to_date;
             monthname = find_month(currentmonth);
@@ -684,7 +684,7 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
             }
             yearshow = year1.ToString();
             monthname = find_month(month1.ToString());
-            int lastDay = System.DateTime.DaysInMonth(year1, month1);
+            int lastDay = DateTime.DaysInMonth(year1, month1);
 
             to_date = lastDay + "/" + month1 + "/" + year1;
             start_date = 1 + "/" + month1 + "/" + year1;
@@ -706,7 +706,7 @@ public partial class ShowComplaintsReport : System.Web.UI.Page
             }
             yearshow = year1.ToString();
             monthname = find_month(month1.ToString());
-            int lastDay = System.DateTime.DaysInMonth(year1, month1);
+            int lastDay = DateTime.DaysInMonth(year1, month1);
 
             to_date = lastDay + "/" + month1 + "/" + year1;
             start_date = 1 + "/" + month1 + "/" + year1;
